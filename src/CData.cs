@@ -33,6 +33,7 @@ public class CData : MonoBehaviour {
                 }
             }
         }
+        m_Launched = true;
 	}
 	
 	// Update is called once per frame

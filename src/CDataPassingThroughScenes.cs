@@ -65,7 +65,7 @@ public class CDataPassingThroughScenes : MonoBehaviour {
     }
     /// <summary>
     /// Returns the index-th occupied slot's player. Example: slots {-1,2,0,-1}, index 0 gives
-    /// m_PlayersList[0], not slot 1's player.
+    /// slot 1's player, m_PlayersList[1].
     /// </summary>
     public CPlayer GetPlayer(int index)
     {
@@ -75,7 +75,7 @@ public class CDataPassingThroughScenes : MonoBehaviour {
         {
             if (m_PlayersLogged[i] != -1) Count++;
 
-            if (Count == index) return CData.INSTANCE.m_PlayersList[Count];
+            if (Count == index) return CData.INSTANCE.m_PlayersList[i];
         }
 
         return null;
