@@ -236,7 +236,7 @@ namespace UnityEngine
 			Camera cam = c as Camera;
 			if (cam != null)
 				return "  camera rect (" + F(cam.rect.x) + ", " + F(cam.rect.y) + ", " + F(cam.rect.width) + ", " + F(cam.rect.height) + ") size " + F(cam.orthographicSize) + (cam.enabled ? " on" : " off");
-			if (c is Collider2D) return "  at (" + F(c.transform.position.x) + ", " + F(c.transform.position.y) + ")";
+			if (c is Collider2D) return "  at (" + F(c.transform.position.x) + ", " + F(c.transform.position.y) + ") scale " + F(c.transform.localScale.x);
 			AudioSource source = c as AudioSource;
 			if (source != null && source.isPlaying) return "  playing " + source.clip.name + " at " + F(source.volume);
 			return "";
