@@ -13,9 +13,11 @@ public class MenuTests
 		Engine.Step();
 		Assert.Equal("Canvas/Fader  raw image colour (1, 1, 1, 0.95)", Line("Canvas/Fader"));
 		Assert.Null(Line("Canvas/Validation"));
+		Wait(0.5f);
 		Press("Start_1");
 		Assert.NotNull(Line("Canvas/Splash"));
-		Wait(1);
+		Assert.Null(Line("Canvas/Validation"));
+		Wait(0.5f);
 		Assert.Equal("Canvas/Fader  raw image colour (1, 1, 1, 0)", Line("Canvas/Fader"));
 		Assert.NotNull(Line("Canvas/Validation"));
 	}

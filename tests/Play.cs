@@ -83,8 +83,8 @@ public static class Play
 
 	public static CPlayer Player(int number) { return CData.INSTANCE.m_PlayersList[number - 1]; }
 
-	// Holds the left stick toward the point until the player is there.
-	public static void WalkTo(int number, Vector3 target)
+	// Holds the left stick toward the point until the player is there, or until stop holds.
+	public static void WalkTo(int number, Vector3 target, Func<bool> stop = null)
 	{
 		Until(() =>
 		{
@@ -92,7 +92,7 @@ public static class Play
 			float length = (float)Math.Sqrt(d.x * d.x + d.y * d.y);
 			Input.SetAxis("L_XAxis_" + number, length < 0.1f ? 0 : d.x / length);
 			Input.SetAxis("L_YAxis_" + number, length < 0.1f ? 0 : -d.y / length);
-			return length < 0.1f;
+			return length < 0.1f || (stop != null && stop());
 		}, 5);
 	}
 
