@@ -13,10 +13,10 @@ public class MatchTests
 	}
 
 	[Fact]
-	public void JoinedPadsPlayFromTheirOwnSpawnsAndTheOthersAreRemoved()
+	public void JoinedPadsPlayTheirCharactersFromTheirOwnSpawnsAndTheOthersAreRemoved()
 	{
-		Match(1, 2);
-		Assert.Equal("Player1  sprite OldMan_idle  at (-5, 0) scale 1", Line("Player1"));
+		Match(new[] { 1, 2 }, () => { Push("L_XAxis_1", -1); Push("L_XAxis_1", -1); });
+		Assert.Equal("Player1  sprite AfroMan_idle  at (-5, 0) scale 1", Line("Player1"));
 		Assert.Equal("Player2  sprite Alien_idle  at (5, 0) scale 1", Line("Player2"));
 		Assert.Null(Line("Player3"));
 		Assert.Null(Line("Player4"));

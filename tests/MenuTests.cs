@@ -52,14 +52,6 @@ public class MenuTests
 		return Engine.Show("/Pad" + pad).Split('\n').Single(l => l.Contains("pad" + pad + "_icon")).Split('/')[2];
 	}
 
-	static void Push(string axis, float value)
-	{
-		Input.SetAxis(axis, value);
-		Wait(0.3f);
-		Input.SetAxis(axis, 0);
-		Engine.Step();
-	}
-
 	[Fact]
 	public void StickMovesTheIconOneRowAPushAndWraps()
 	{
@@ -157,7 +149,7 @@ public class MenuTests
 	[Fact]
 	public void TheDrawnPadBrowsesTheLevelsStoppingAtBothEnds()
 	{
-		int chooser = Drawn(1, 2), other = 3 - chooser;
+		int chooser = Drawn(new[] { 1, 2 }), other = 3 - chooser;
 		Push("L_XAxis_" + other, 1);
 		Assert.EndsWith("text \"Docks\" alpha 1", Line("Canvas/Levels/Current/Title"));
 		Assert.EndsWith("image empty colour (1, 1, 1, 1)", Line("Canvas/Levels/Previous/Image"));
@@ -177,7 +169,7 @@ public class MenuTests
 	[Fact]
 	public void ADrawnPadStartsTheChosenLevelWithTheCharacters()
 	{
-		int chooser = Drawn(1, 2);
+		int chooser = Drawn(new[] { 1, 2 });
 		Press("A_" + (3 - chooser));
 		Wait(2.5f);
 		Assert.Equal(0, Application.loadedLevel);

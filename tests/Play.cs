@@ -31,12 +31,15 @@ public static class Play
 		Press("Start_1");
 	}
 
-	// The pads join on their own rows, lock and confirm; the draw runs to its end. Returns the pad
-	// on the row where the cursor stopped: pads join on row pad - 1.
-	public static int Drawn(params int[] pads)
+	// The pads join on their own rows, may move (pick), lock and confirm; the draw runs to its end.
+	// Returns the pad on the row where the cursor stopped: pads join on row pad - 1.
+	public static int Drawn(int[] pads, Action pick = null)
 	{
 		Joining();
-		foreach (int pad in pads.Concat(pads))
+		foreach (int pad in pads)
+			Press("A_" + pad);
+		pick?.Invoke();
+		foreach (int pad in pads)
 			Press("A_" + pad);
 		Press("Start_" + pads[0]);
 		string row = null;
@@ -49,9 +52,11 @@ public static class Play
 	}
 
 	// A match of these pads on the first level, after the arena's first frame.
-	public static void Match(params int[] pads)
+	public static void Match(params int[] pads) { Match(pads, null); }
+
+	public static void Match(int[] pads, Action pick)
 	{
-		Press("A_" + Drawn(pads));
+		Press("A_" + Drawn(pads, pick));
 		Until(() => Application.loadedLevel != 0);
 		Engine.Step();
 	}
@@ -61,6 +66,15 @@ public static class Play
 		Input.SetButton(button, true);
 		Engine.Step();
 		Input.SetButton(button, false);
+		Engine.Step();
+	}
+
+	// One push of a stick, then back to rest.
+	public static void Push(string axis, float value)
+	{
+		Input.SetAxis(axis, value);
+		Wait(0.3f);
+		Input.SetAxis(axis, 0);
 		Engine.Step();
 	}
 
