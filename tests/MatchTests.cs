@@ -40,10 +40,10 @@ public class MatchTests
 	public void TwoPlayersSplitTheScreenSideBySideEachCameraOnItsOwn()
 	{
 		Match(2, 3);
-		Assert.Equal("Cameras/Camera0  camera rect (0, 0, 0.5, 1) size 7 on", Line("Cameras/Camera0"));
-		Assert.Equal("Cameras/Camera1  camera rect (0.5, 0, 0.5, 1) size 7 on", Line("Cameras/Camera1"));
-		Assert.EndsWith("off", Line("Cameras/Camera2"));
-		Assert.EndsWith("off", Line("Cameras/Camera3"));
+		Assert.StartsWith("Cameras/Camera0  camera rect (0, 0, 0.5, 1) size 7 on  at", Line("Cameras/Camera0"));
+		Assert.StartsWith("Cameras/Camera1  camera rect (0.5, 0, 0.5, 1) size 7 on  at", Line("Cameras/Camera1"));
+		Assert.Contains(" off ", Line("Cameras/Camera2"));
+		Assert.Contains(" off ", Line("Cameras/Camera3"));
 		Assert.Null(Line("Cameras/LimitHori"));
 		Assert.Null(Line("Cameras/PannelLogo"));
 		Input.SetAxis("L_YAxis_3", -1);
@@ -51,8 +51,8 @@ public class MatchTests
 		Input.SetAxis("L_YAxis_3", 0);
 		Wait(1);
 		Assert.True(Player(3).transform.position.y > -4);
-		Assert.Equal(Player(2).transform.position.x, CCameraManager.INSTANCE.m_Cameras[0].transform.position.x, 3);
-		Assert.Equal(Player(3).transform.position.y, CCameraManager.INSTANCE.m_Cameras[1].transform.position.y, 3);
+		Assert.Equal(At("Player2"), At("Cameras/Camera0"));
+		Assert.Equal(At("Player3"), At("Cameras/Camera1"));
 		Press("RB_3");
 		Assert.Equal(5, Player(3).m_Weapon.m_Amo);
 		Assert.Null(Line("HUD/PanelBottom/RightRect/ShellsContainer/Shell6"));
@@ -62,9 +62,9 @@ public class MatchTests
 	public void ThreeAndFourPlayersTakeQuartersOfTheScreenAndBothHudPanels()
 	{
 		Match(1, 2, 3);
-		Assert.Equal("Cameras/Camera0  camera rect (0, 0.5, 0.5, 0.5) size 5 on", Line("Cameras/Camera0"));
-		Assert.Equal("Cameras/Camera2  camera rect (0, 0, 0.5, 0.5) size 5 on", Line("Cameras/Camera2"));
-		Assert.EndsWith("off", Line("Cameras/Camera3"));
+		Assert.Equal("Cameras/Camera0  camera rect (0, 0.5, 0.5, 0.5) size 5 on  at (-5, 0)", Line("Cameras/Camera0"));
+		Assert.Equal("Cameras/Camera2  camera rect (0, 0, 0.5, 0.5) size 5 on  at (0, -5)", Line("Cameras/Camera2"));
+		Assert.Contains(" off ", Line("Cameras/Camera3"));
 		Assert.NotNull(Line("Cameras/LimitHori"));
 		Assert.NotNull(Line("Cameras/PannelLogo"));
 		Assert.Contains("image FoxyLady_face", Line("HUD/PanelBottom/LeftRect/Character"));
@@ -75,7 +75,7 @@ public class MatchTests
 		Assert.Null(Line("HUD/BottomScore"));
 
 		Match(1, 2, 3, 4);
-		Assert.Equal("Cameras/Camera3  camera rect (0.5, 0, 0.5, 0.5) size 5 on", Line("Cameras/Camera3"));
+		Assert.Equal("Cameras/Camera3  camera rect (0.5, 0, 0.5, 0.5) size 5 on  at (0, 5)", Line("Cameras/Camera3"));
 		Assert.Null(Line("Cameras/PannelLogo"));
 		Assert.Contains("image OldMan_face colour (1, 1, 1, 1)", Line("HUD/PanelTop/LeftRect/Character"));
 		Assert.Contains("image AfroMan_face", Line("HUD/PanelBottom/RightRect/Character"));

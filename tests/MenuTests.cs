@@ -221,6 +221,6 @@ public class MenuTests
 		Menu();
 		Engine.Step();
 		Screen.height = 720;
-		Assert.Equal("Camera  camera rect (0, 0, 1, 1) size 10 on", Line("Camera"));
+		Assert.Equal("Camera  camera rect (0, 0, 1, 1) size 10 on  at (0, 0)", Line("Camera"));
 	}
 }

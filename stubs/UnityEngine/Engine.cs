@@ -201,7 +201,8 @@ namespace UnityEngine
 		}
 
 		// The screen: the active objects of the scene, a line each, with what a player would see of
-		// them; a word narrows it to the paths that hold it.
+		// them, where a camera or an object with a collider is; a word narrows it to the paths that
+		// hold it.
 		public static string Show(string word = null)
 		{
 			StringBuilder screen = new StringBuilder();
@@ -235,13 +236,14 @@ namespace UnityEngine
 			}
 			Camera cam = c as Camera;
 			if (cam != null)
-				return "  camera rect (" + F(cam.rect.x) + ", " + F(cam.rect.y) + ", " + F(cam.rect.width) + ", " + F(cam.rect.height) + ") size " + F(cam.orthographicSize) + (cam.enabled ? " on" : " off");
-			if (c is Collider2D) return "  at (" + F(c.transform.position.x) + ", " + F(c.transform.position.y) + ") scale " + F(c.transform.localScale.x);
+				return "  camera rect (" + F(cam.rect.x) + ", " + F(cam.rect.y) + ", " + F(cam.rect.width) + ", " + F(cam.rect.height) + ") size " + F(cam.orthographicSize) + (cam.enabled ? " on" : " off") + At(c);
+			if (c is Collider2D) return At(c) + " scale " + F(c.transform.localScale.x);
 			AudioSource source = c as AudioSource;
 			if (source != null && source.isPlaying) return "  playing " + source.clip.name + " at " + F(source.volume);
 			return "";
 		}
 
+		static string At(Component c) { return "  at (" + F(c.transform.position.x) + ", " + F(c.transform.position.y) + ")"; }
 		static string F(float f) { return f.ToString("0.##", CultureInfo.InvariantCulture); }
 		static string N(Object o) { return o == null ? "none" : o.name; }
 		static string C(Color c) { return "(" + F(c.r) + ", " + F(c.g) + ", " + F(c.b) + ", " + F(c.a) + ")"; }
