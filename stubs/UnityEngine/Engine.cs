@@ -58,7 +58,7 @@ namespace UnityEngine
 		public static GameObject Asset(GameObject prefab)
 		{
 			prefab.asset = true;
-			foreach (GameObject go in Tree(prefab)) { objects.Remove(go); behaviours.RemoveAll(b => b.go == go); }
+			Unlist(prefab);
 			return prefab;
 		}
 
@@ -141,9 +141,15 @@ namespace UnityEngine
 
 		static void Kill(GameObject root)
 		{
-			foreach (GameObject go in Tree(root).ToList())
+			foreach (GameObject go in Tree(root)) go.destroyed = true;
+			Unlist(root);
+		}
+
+		// Takes the object and its children out of the scene: nothing of theirs updates any more.
+		static void Unlist(GameObject root)
+		{
+			foreach (GameObject go in Tree(root))
 			{
-				go.destroyed = true;
 				objects.Remove(go);
 				behaviours.RemoveAll(b => b.go == go);
 			}
