@@ -179,7 +179,7 @@ public static class Scenes
 		data.m_CharacterList = characters;
 	}
 
-	// Enough sources that its clips never fill the pool.
+	// Sixteen sources, so that clips overlap.
 	static void SoundPool()
 	{
 		CMenuSoundManager pool = Add<CMenuSoundManager>("Sounds");

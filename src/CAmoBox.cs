@@ -57,8 +57,10 @@ public class CAmoBox : MonoBehaviour {
     void OnTriggerEnter2D(Collider2D col)
     {
         CPlayer player = col.gameObject.GetComponent<CPlayer>();
-        if (player != null)
+        // Taken once: a second player entering in the same step finds the box disabled.
+        if (player != null && enabled)
         {
+            enabled = false;
             player.RefillWeapon();
             // Destroy is deferred to the end of the frame, so the respawn call below still runs;
             // the new box avoids this box's index.

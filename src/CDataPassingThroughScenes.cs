@@ -84,9 +84,8 @@ public class CDataPassingThroughScenes : MonoBehaviour {
         public int GetPlayerIdFromCharacter(int CharacterId)
     {
         int Count = -1;
-        // Scans only the first GetPlayerCount() slots, so players in later slots are missed; a
-        // character in several slots returns the last one.
-        for (int i = 0; i < GetPlayerCount(); i++)
+        // Scans every slot; a character in several slots returns the last one.
+        for (int i = 0; i < m_PlayersLogged.Length; i++)
         {
             if(m_PlayersLogged[i] == CharacterId)
             {
@@ -100,7 +99,7 @@ public class CDataPassingThroughScenes : MonoBehaviour {
     {
         Debug.Log(player.m_PlayerNumber);
         int Count = -1;
-        for (int i = 0; i < GetPlayerCount(); i++)
+        for (int i = 0; i < m_PlayersLogged.Length; i++)
         {
             if (m_PlayersLogged[i] != -1)
             {
@@ -115,7 +114,7 @@ public class CDataPassingThroughScenes : MonoBehaviour {
 
         }
 
-        return Count;
+        return -1;
 
     }
 

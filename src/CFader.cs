@@ -37,12 +37,16 @@ public class CFader : MonoBehaviour {
 
 
             gameObject.GetComponent<UnityEngine.UI.RawImage>().color = new Color(m_TargetColor.r, m_TargetColor.g, m_TargetColor.b, A);
-            // Only a fade toward transparency can pass this test, so after FadeIn the fade never
-            // ends and StartingFadeDone is not called again.
-            if(A < 0.05f)
+            // Ends near the target, whether the fade goes toward transparency or, after FadeIn,
+            // toward opaque white.
+            if(Mathf.Abs(A - m_TargetColor.a) < 0.05f)
             {
                 gameObject.GetComponent<UnityEngine.UI.RawImage>().color = m_TargetColor;
-                CMenuController.INSTANCE.StartingFadeDone();
+                // Only the starting fade opens the menu; the one after FadeIn just stops.
+                if(m_TargetColor.a == 0)
+                {
+                    CMenuController.INSTANCE.StartingFadeDone();
+                }
                 m_Fading = false;
             }
         }

@@ -404,6 +404,8 @@ public class CMenuController : MonoBehaviour
 	
 	void EndMenu()
 	{
+		// The level is chosen: no more menu input, while the coroutine below still runs.
+		enabled = false;
 		CFader.INSTANCE.FadeIn();
 		CMenuSoundManager.INSTANCE.PlayAudioClipOnBuffer( m_BeginClip );
 		StartCoroutine( EndMenuCoroutine() );

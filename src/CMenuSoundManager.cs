@@ -30,8 +30,9 @@ public class CMenuSoundManager : MonoBehaviour
 
 	public void PlayAudioClipOnBuffer( AudioClip Clip )
 	{
-		// Skips busy sources; if every source is playing this loop never exits.
-		while( m_SoundBufferSources[ m_BufferIndex ].isPlaying )
+		// Skips busy sources; if every source is playing, the clip goes on the one it started from.
+		int _Tries = 0;
+		while( m_SoundBufferSources[ m_BufferIndex ].isPlaying && _Tries++ < m_SoundBufferSources.Length )
 		{
 			m_BufferIndex++;
 			if( m_BufferIndex == m_SoundBufferSources.Length ) { m_BufferIndex = 0; }

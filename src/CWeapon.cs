@@ -96,11 +96,11 @@ public class CWeapon : MonoBehaviour
 		foreach( Transform start in m_CastStart )
 		{
 			RayHit = Physics2D.Raycast(start.position, start.up, m_Dist);
-			float RealDist = RayHit.distance;
+			// A miss leaves distance 0, so its beam takes the full range.
+			float RealDist = RayHit.collider != null ? RayHit.distance : m_Dist;
 
 			Debug.DrawLine( start.position, start.position + start.up * RealDist, Color.red, 0.2f );
 
-			// A miss leaves distance 0, so the beam drawn for it has zero length.
 			if( RayHit.collider != null && RayHit.collider.gameObject != null)
 			{
 				// Player check
@@ -117,7 +117,7 @@ public class CWeapon : MonoBehaviour
 
 			// Display laser
 			int CameraIndex = CCameraManager.INSTANCE.GetPlayerAttachedToCameraIndex(m_Owner);
-			DisplayLaserBeam( RayHit.distance, start.position, start.up, CHUDController.INSTANCE.m_BGColors[CameraIndex] );
+			DisplayLaserBeam( RealDist, start.position, start.up, CHUDController.INSTANCE.m_BGColors[CameraIndex] );
 		}
 		// Returns the last ray's lookup, which may be null or a player that was not newly killed.
 		return PlayerHit;

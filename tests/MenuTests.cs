@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 using static Play;
@@ -176,8 +177,12 @@ public class MenuTests
 		Push("L_XAxis_" + chooser, 1);
 		Press("A_" + chooser);
 		Assert.Contains("playing Menu_begin", Engine.Show("Sounds"));
+		// The choice is made: the stick no longer moves through the levels.
+		Push("L_XAxis_" + chooser, -1);
+		Assert.Contains("(1, 1, 1, 0.6", Line("Canvas/Fader"));
 		Wait(1);
-		Assert.Contains("(1, 1, 1, 0.9", Line("Canvas/Fader"));
+		Assert.Equal(1f, CFader.INSTANCE.GetComponent<UnityEngine.UI.RawImage>().color.a);
+		Assert.Null(Line("Canvas/Validation"));
 		Until(() => Application.loadedLevel != 0, 1.1f);
 		Assert.Equal(2, Application.loadedLevel);
 		Assert.Equal(new[] { 0, 1, -1, -1 }, CDataPassingThroughScenes.INSTANCE.m_PlayersLogged);
@@ -212,6 +217,21 @@ public class MenuTests
 		Press("A_2");
 		Press("Start_1");
 		Assert.Contains("playing Menu_loterie at 0.45", Engine.Show("Sounds"));
+
+		// Four pads joining, locking, unlocking and locking again at once ask for more clips than
+		// the pool has sources: the run goes on and the last clip still plays.
+		Joining();
+		Assert.True(Task.Run(() =>
+		{
+			foreach (string button in new[] { "A", "A", "B", "A" })
+			{
+				for (int pad = 1; pad <= 4; pad++) Input.SetButton(button + "_" + pad, true);
+				Engine.Step();
+				for (int pad = 1; pad <= 4; pad++) Input.SetButton(button + "_" + pad, false);
+				Engine.Step();
+			}
+		}).Wait(5000));
+		Assert.Contains("playing AfroMan_welcome at 1", Engine.Show("Sounds"));
 	}
 
 	[Fact]
