@@ -205,7 +205,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void SoundsOverlapOnThePoolAtTheirMenuVolumes()
+	public async Task SoundsOverlapOnThePoolAtTheirMenuVolumes()
 	{
 		Joining();
 		Press("A_1");
@@ -221,7 +221,7 @@ public class MenuTests
 		// Four pads joining, locking, unlocking and locking again at once ask for more clips than
 		// the pool has sources: the run goes on and the last clip still plays.
 		Joining();
-		Assert.True(Task.Run(() =>
+		Task mashing = Task.Run(() =>
 		{
 			foreach (string button in new[] { "A", "A", "B", "A" })
 			{
@@ -230,7 +230,8 @@ public class MenuTests
 				for (int pad = 1; pad <= 4; pad++) Input.SetButton(button + "_" + pad, false);
 				Engine.Step();
 			}
-		}).Wait(5000));
+		});
+		Assert.Same(mashing, await Task.WhenAny(mashing, Task.Delay(5000)));
 		Assert.Contains("playing AfroMan_welcome at 1", Engine.Show("Sounds"));
 	}
 
